@@ -32,7 +32,7 @@ public class BuildingSpawner : MonoBehaviour
         randomPrefab = UnityEngine.Random.Range(0, BuildingPrefab.Length);
         offSetZ = UnityEngine.Random.Range(0, offSet);
         // offSetZ is drawn but not used; buildings sit exactly at the spawn points.
-        GameObject obj = (GameObject)Instantiate(BuildingPrefab[randomPrefab], new Vector3(SpawnPoint1.position.x, SpawnPoint1.position.y, SpawnPoint1.position.z), Quaternion.identity);
+        GameObject obj = Instantiate(BuildingPrefab[randomPrefab], new Vector3(SpawnPoint1.position.x, SpawnPoint1.position.y, SpawnPoint1.position.z), Quaternion.identity);
         Destroy(obj, delayToDestroy);
         // Opposite y rotations (-90 and 90) make the two sides of the road face each other.
         obj.transform.rotation = Quaternion.Euler(0f, -90f, 0f);
@@ -40,7 +40,7 @@ public class BuildingSpawner : MonoBehaviour
 
         randomPrefab = UnityEngine.Random.Range(0, BuildingPrefab.Length);
         offSetZ = UnityEngine.Random.Range(0, offSet);
-        GameObject obj1 = (GameObject)Instantiate(BuildingPrefab[randomPrefab], new Vector3(SpawnPoint2.position.x, SpawnPoint2.position.y, SpawnPoint2.position.z), Quaternion.identity);
+        GameObject obj1 = Instantiate(BuildingPrefab[randomPrefab], new Vector3(SpawnPoint2.position.x, SpawnPoint2.position.y, SpawnPoint2.position.z), Quaternion.identity);
         Destroy(obj1, delayToDestroy);
         obj1.transform.rotation = Quaternion.Euler(0f, 90f, 0f);
 

@@ -40,7 +40,7 @@ public class PlantSpawner : MonoBehaviour
         // offSetZ is computed but the instantiate below uses the spawn point's own z.
         offSetZ = UnityEngine.Random.Range(0, offSet);
 
-        GameObject obj = (GameObject)Instantiate(PlantPrefab[randomPrefab], new Vector3(SpawnPoint1.position.x, SpawnPoint1.position.y, SpawnPoint1.position.z), Quaternion.identity);
+        GameObject obj = Instantiate(PlantPrefab[randomPrefab], new Vector3(SpawnPoint1.position.x, SpawnPoint1.position.y, SpawnPoint1.position.z), Quaternion.identity);
         Destroy(obj, delayToDestroy);
 
         // Height change is in [-OffSetMaximumValue, OffSetMaximumValue); with 0.5 a y scale of 1
@@ -57,7 +57,7 @@ public class PlantSpawner : MonoBehaviour
         randomPrefab = UnityEngine.Random.Range(0, PlantPrefab.Length);
         offSetZ = UnityEngine.Random.Range(0, offSet);
 
-        GameObject obj1 = (GameObject)Instantiate(PlantPrefab[randomPrefab], new Vector3(SpawnPoint2.position.x, SpawnPoint2.position.y, SpawnPoint2.position.z), Quaternion.identity);
+        GameObject obj1 = Instantiate(PlantPrefab[randomPrefab], new Vector3(SpawnPoint2.position.x, SpawnPoint2.position.y, SpawnPoint2.position.z), Quaternion.identity);
         Destroy(obj1, delayToDestroy);
 
         scaleOffSet = Random.Range(0, 2 * OffSetMaximumValue) - OffSetMaximumValue;

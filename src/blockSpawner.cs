@@ -39,7 +39,7 @@ public class blockSpawner : MonoBehaviour
                 // Random z shift in [0, offSet) staggers cars so a wave is not a flat wall.
                 offSetZ = UnityEngine.Random.Range(0, offSet);
 
-                GameObject obj = (GameObject)Instantiate(CarPrefab[randomPrefab], new Vector3(SpawnPoints[i].position.x, SpawnPoints[i].position.y, SpawnPoints[i].position.z + offSetZ), Quaternion.identity);
+                GameObject obj = Instantiate(CarPrefab[randomPrefab], new Vector3(SpawnPoints[i].position.x, SpawnPoints[i].position.y, SpawnPoints[i].position.z + offSetZ), Quaternion.identity);
                 // Cars are destroyed after delayToDestroy seconds whether or not they were passed.
                 Destroy(obj, delayToDestroy);
             }
