@@ -5,7 +5,7 @@ using UnityEngine.UI;
 public class Score : MonoBehaviour
 {
     public Text scoreText;
-    float position;
+    float score;
     public Text highScoreText;
     public Transform player;
     public float dividerScore;
@@ -20,15 +20,15 @@ public class Score : MonoBehaviour
     void Update()
     {
         // With dividerScore 10, z = 123 shows as 12; dividerScore must not be zero.
-        position = (player.position.z)/ dividerScore;
-        scoreText.text = position.ToString("0");
+        score = (player.position.z)/ dividerScore;
+        scoreText.text = score.ToString("0");
 
         // Convert rounds to nearest, matching the "0" format shown on screen.
-        int highscoreIntBro = Convert.ToInt32(position);
+        int roundedScore = Convert.ToInt32(score);
         // Saves as soon as the live score beats the stored best, not at game end.
-        if( highscoreIntBro > PlayerPrefs.GetInt("HighScore", 0)){
-            PlayerPrefs.SetInt("HighScore", highscoreIntBro);
-            highScoreText.text = "HighScore: " + highscoreIntBro.ToString();
+        if( roundedScore > PlayerPrefs.GetInt("HighScore", 0)){
+            PlayerPrefs.SetInt("HighScore", roundedScore);
+            highScoreText.text = "HighScore: " + roundedScore.ToString();
         } 
     }
 }
