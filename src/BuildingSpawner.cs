@@ -21,13 +21,13 @@ public class BuildingSpawner : MonoBehaviour
     {
         if (player1.position.z >= distanceToSpawn)
         {
-            SpawnBlocks();
+            SpawnBuildings();
             distanceToSpawn = player1.position.z + distanceBetweenSpawns;
             
         }
     }
 
-    void SpawnBlocks()
+    void SpawnBuildings()
     {
         randomPrefab = UnityEngine.Random.Range(0, BuildingPrefab.Length);
         offSetZ = UnityEngine.Random.Range(0, offSet);
